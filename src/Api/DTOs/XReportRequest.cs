@@ -1,0 +1,31 @@
+using Newtonsoft.Json;
+
+namespace Resto.Front.Api.TJValrilinPlugin.Api.DTOs
+{
+	/// <summary>
+	/// Запрос для получения X-отчета.
+	/// </summary>
+	internal sealed class XReportRequest
+	{
+		[JsonProperty("formCode")]
+		public string FormCode => "GET_X_REPORT";
+		
+		[JsonProperty("shouldPrintSlip")]
+		public bool PrintSlip { get; set; }
+
+		[JsonProperty("printZeroData")]
+		public bool PrintZeroData { get; set; }
+
+		/// <summary>
+		/// PrintSlip must have a value, or .Value throws.
+		/// </summary>
+		public static XReportRequest CreateDefault(ValrilinSettings settings)
+		{
+			return new XReportRequest
+			{
+				PrintSlip = settings.PrintSlip.Value,
+				PrintZeroData = false
+			};
+		}
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares no fields, so any data in an add-cash reply is ignored.
+ */
+namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
+{
+    sealed class AddCashResponseModel
+    {
+    }
+}

@@ -1,0 +1,20 @@
+/*
+ * The envelope every device reply is parsed into: the result code "rc", a typed "data" payload,
+ * and an optional "message" that error texts append.
+ */
+using Newtonsoft.Json;
+
+namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
+{
+    class ApiResponse<TData>
+    {
+        [JsonProperty("rc")]
+        public string Code { get; set; }
+
+        [JsonProperty("data")]
+        public TData Data { get; set; }
+
+        [JsonProperty("message")]
+        public string Message { get; set; }
+    }
+}
