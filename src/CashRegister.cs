@@ -522,8 +522,7 @@ namespace Resto.Front.Api.TJValrilinPlugin
 
             CheckDeviceIsStarted();
 
-            // The correction request builder takes the log, unlike the other request factories.
-            var requestModel = CorrectionReceiptRequestModel.CreateFrom(task, settings, log);
+            var requestModel = CorrectionReceiptRequestModel.CreateFrom(task, settings);
 
             var response = apiClient.FormCorrectionReceipt(requestModel);
 

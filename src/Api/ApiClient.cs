@@ -107,7 +107,8 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api
 
         /// <summary>
         /// Blocks the calling thread until the async call completes, so every public method is
-        /// synchronous for the host.
+        /// synchronous for the host. A caller on a thread with a single-threaded synchronization
+        /// context could deadlock if the awaits resumed on that context.
         /// </summary>
         ApiResponse<TResponse> Post<TRequest, TResponse>(string relativePath, TRequest requestData, Func<string, ApiResponse<TResponse>> customDeserializer = null)
         {
@@ -239,14 +240,16 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api
 
         readonly JsonSerializerSettings jsonSerializeSettings;
 
+        /// <summary>Базовый URL api-сервера</summary>
         readonly string baseUrl;
 
         bool disposed;
 
-        /// <summary>
+        /// <summary>Массив сообщений API, которые мы должны перехватывать из-за особенностей нашего плагина</summary>
+        /// <remarks>
         /// The rc values that CallAsync treats as failures for every command, whatever the caller
         /// checks afterwards.
-        /// </summary>
+        /// </remarks>
         static readonly string[] apiErrors =
         {
             ApiErrors.InvalidDoc,

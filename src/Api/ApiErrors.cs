@@ -14,68 +14,94 @@ using Resto.Front.Api.TJValrilinPlugin.Resources;
 
 namespace Resto.Front.Api.TJValrilinPlugin.Api
 {
-    static class ApiErrors
+    /// <summary>
+    /// Each constant's value is the rc string exactly as the device sends it; comparisons in
+    /// this class ignore case.
+    /// </summary>
+    internal static class ApiErrors
     {
-        /// <summary>
-        /// Each constant's value is the rc string exactly as the device sends it; comparisons in
-        /// this class ignore case.
-        /// </summary>
+        /// <summary>Возвращается, если в запросе содержится незаполнение обязательное поле или поле имеет некорректный формат / значение.</summary>
         public const string InvalidDoc = "INVALID_DOC";
 
+        /// <summary>Возвращается, если в процессе обработки запроса произошла неизвестная ошибка.</summary>
         public const string UnknownError = "UNKNOWN_ERROR";
 
+        /// <summary>Возвращается, если аппаратная часть (модуль) не активирована (не зарегистрирована в ИФНС)</summary>
         public const string CoreIsNotActivated = "CORE_IS_NOT_ACTIVATED";
 
+        /// <summary>Возвращается, если активация (регистрация в ИФНС) отменена, есть отказ в регистрации, истек срок действия ФН</summary>
         public const string CoreIsBlocked = "CORE_IS_BLOCKED";
-        
-        public const string ShiftTooLong = "SHIFT_TOO_LONG";
 
+        /// <summary>Возвращается, если при открытии смены проверка времени показала, что смена в Фискальном накопителе открыта более 24 часов</summary>
+        public const string ShiftTooLong = "SHIFT_TOO_LONG"; 
+
+        /// <summary>Возвращается, если при открытии смены проверка времени показала, что время не синхронизировано с сервером ФНС</summary>
         public const string DatetimeError = "DATETIME_ERROR";
 
+        /// <summary>Возвращается, если при проверке хранилища ключей, установленных на ККТ, произошла ошибка (отсутствует связь с сервером ИФНС или невалиден ключ подписи)</summary>
         public const string KeysError = "KEYS_ERROR";
 
+        /// <summary>Возвращается, если истек срок действия фискального модуля</summary>
         public const string FiscalModuleExpired = "FISCAL_MODULE_EXPIRED";
-        
+
+        /// <summary>Возвращается, если произошла ошибка при попытке получить следующий фискальный документ из фискального модуля</summary>
         public const string FiscalModuleError = "FISCAL_MODULE_ERROR";
 
+        /// <summary>Возвращается, если параметры запроса не проходят проверку на формат и длину ИЛИ телефон/email, указанный в запросе, не является валидным</summary>
         public const string InvalidConsumerContact = "INVALID_CONSUMER_CONTACT";
-        
+
+        /// <summary>Возвращается, если номер склада не соотвествует формату</summary>
         public const string InvalidCustomMessage = "INVALID_COSTOM_MESSAGE";
-        
+
+        /// <summary>Возвращается, если параметры запроса не проходят проверку на формат и длину</summary>
         public const string InvalidBankRrn = "INVALID_BANK_RRN";
 
+        /// <summary>Возвращается, если указанная товарного кода товара не соотвествует формату или имеет длину, не установленную на чтение в КРИ</summary>
         public const string InvalidProductCode = "INVALID_PRODUCT_CODE";
 
+        /// <summary>Возвращается, если сумма позиций больше баланса наличных на ККТ</summary>
         public const string ReceiptSumTooHigh = "RECEIPT_SUM_TOO_HIGH";
-        
+
+        /// <summary>Возвращается, если во время печати записи / чека, ККТ сообщило об ошибке OFFSET ERROR / PAPER END</summary>
         public const string OutOfPaper = "OUT_OF_PAPER";
 
+        /// <summary>Рассчитывается у ККТ перед формированием запроса и просто является одним из условий для фискального документа в целом</summary>
         public const string CashNotEnough = "CASH_NOT_ENOUGH";
-        
+
+        /// <summary>Возвращается, если периферийное устройство не может обработать запрос из-за ограничения периферийного устройства по памяти или структуре JSON</summary>
         public const string DocumentSizeExceeded = "DOCUMENT_SIZE_EXCEEDED";
 
+        /// <summary>Возвращается, если принтер уже печатает, что является обязательным условием для выполнения данного запроса</summary>
         public const string PrinterIsBusy = "PRINTER_IS_BUSY";
-        
+
+        /// <summary>Возвращается, если указанный externalId не соответствует спецификации для данного документа (например, недопустимые символы)</summary>
         public const string InvalidExternalId = "INVALID_EXTERNAL_ID";
-        
+
+        /// <summary>Возвращается, если указанный externalId не уникален в одной смене / обращение id со значением, которое уже было использовано для фискального документа</summary>
         public const string DuplicatedExternalId = "DUPLICATED_EXTERNAL_ID";
-        
+
+        /// <summary>Возвращается, если проверка свободного места в FTS* выявила, что на флеш-памяти модуля недостаточно места (критическая ошибка)</summary>
         public const string OutOfDiskSpaceError = "OUT_OF_DISK_SPACE_ERROR";
-        
+
+        /// <summary>Возвращается, если делается попытка создания чека / регистрации не в то состояние смены, в котором разрешены данные операции. При этом, открытие кассовой смены можно произвести в любом состоянии</summary>
         public const string ShiftMustBeOpened = "SHIFT_MUST_BE_OPENED";
-        
+
+        /// <summary>Возвращается, если над хранилищем выполняется операция, которая требует, чтобы хранилище обязательно было закрыто</summary>
         public const string ShiftMustBeClosed = "SHIFT_MUST_BE_CLOSED";
-        
+
+        /// <summary>Возвращается, если по заданным параметрам в хранилище документ не найден</summary>
         public const string DocumentNotFound = "FD_NOT_FOUND";
 
+        /// <summary>Возвращается, если значение должно быть больше 0</summary>
         public const string ValueIsNegative = "VALUE_IS_NEGATIVE";
 
+        /// <summary>Возвращается, если баланс наличных меньше 0 (чтобы выплатить такую сумму)</summary>
         public const string BalanceIsNegative = "BALANCE_IS_NEGATIVE";
 
         /// <summary>
         /// The match ignores case, and a null Code matches nothing, so it passes through. A listed
-        /// code with no entry in messages falls back to the unknown-code message with the code
-        /// formatted in.
+        /// code with no entry in messages falls back to the unknown-code message with the code and
+        /// the reply's data type formatted in.
         /// </summary>
         public static ApiResponse<T> ThrowIfAnyOfSpecifiedErrors<T>(this ApiResponse<T> response, IEnumerable<string> expectedErrors)
         {
@@ -83,7 +109,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api
             {
                 if (!messages.TryGetValue(response.Code, out string template))
                 {
-                    template = string.Format(ValrilinResources.ErrorUnknownResponseCodeFormat, response.Code);
+                    template = string.Format(ValrilinResources.ErrorUnknownResponseCodeFormat, response.Code, typeof(T).Name);
                 }
 
                 // Trailing spaces and periods are trimmed before the server text is appended. For
@@ -125,7 +151,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api
             {
                 if (!messages.TryGetValue(response.Code, out string template))
                 {
-                    template = string.Format(ValrilinResources.ErrorUnknownResponseCodeFormat, response.Code);
+                    template = string.Format(ValrilinResources.ErrorUnknownResponseCodeFormat, response.Code, typeof(T).Name);
                 }
 
                 throw new DeviceException(template);

@@ -31,37 +31,34 @@ namespace Resto.Front.Api.TJValrilinPlugin.Extensions
         public static ReceiptRequestModel FillProductsAndTaxes(
             this ReceiptRequestModel request,
             ChequeTask chequeTask,
-            ValrilinSettings settings,
-            ILog log)
+            ValrilinSettings settings)
         {
             // Если список предоплат не пуст, значит это чек аванса
             var isPrepayCheque = (chequeTask.PrepaymentIds?.Count ?? 0) > 0;
             // A null PrepaymentIds counts as zero items, so the cheque is filled as an ordinary
             // payment.
-            return isPrepayCheque ? request.FillAsPrepay(chequeTask, settings, log) : request.FillAsPayment(chequeTask, settings, log);
+            return isPrepayCheque ? request.FillAsPrepay(chequeTask, settings) : request.FillAsPayment(chequeTask, settings);
         }
 
         public static ReceiptRequestModel FillAsPrepay(
             this ReceiptRequestModel request,
             ChequeTask chequeTask,
-            ValrilinSettings settings,
-            ILog log)
+            ValrilinSettings settings)
         {
-            request.Products = FormProductsList(chequeTask.Sales, settings, log);
+            request.Products = FormProductsList(chequeTask.Sales, settings);
             // Every advance line is tagged with commodity "ADVANCE", and the tax block is an empty
             // ReceiptTaxesModel rather than one computed from the lines.
-            request.Products.ForEach(p => p.Commodity = "ADVANCE");
-            request.Taxes = new ReceiptTaxesModel();
+            request.Products.ForEach(p => p.Commodity = "ADVANCE");  // Объявляем все продукты предоплатой
+            request.Taxes = new ReceiptTaxesModel(); // Для предоплаты не указываем какие налоги будем отправлять
             return request;
         }
 
         public static ReceiptRequestModel FillAsPayment(
             this ReceiptRequestModel request,
             ChequeTask chequeTask,
-            ValrilinSettings settings,
-            ILog log)
+            ValrilinSettings settings)
         {
-            var products = FormProductsList(chequeTask.Sales, settings, log);
+            var products = FormProductsList(chequeTask.Sales, settings);
             request.Products = products;
             // Taxes are computed from the already filtered list, so lines dropped for a
             // non-positive sum never reach the tax totals.
@@ -70,14 +67,19 @@ namespace Resto.Front.Api.TJValrilinPlugin.Extensions
         }
 
         /// <summary>
+        /// Формирует список товаров для призменения в чеке.
+        /// </summary>
+        /// <param name="chequeSales">Список товаров из чека.</param>
+        /// <returns>Список товаров.</returns>
+        /// <remarks>
         /// Maps each sale through ReceiptProductModel.CreateFrom and keeps only lines whose Sum is
         /// above zero; zero and negative lines are dropped. An empty sale list, or one where every
         /// sum is non-positive, yields an empty list.
-        /// </summary>
-        public static List<ReceiptProductModel> FormProductsList(this IEnumerable<ChequeSale> chequeSales, ValrilinSettings settings, ILog log)
+        /// </remarks>
+        public static List<ReceiptProductModel> FormProductsList(this IEnumerable<ChequeSale> chequeSales, ValrilinSettings settings)
         {
             return chequeSales
-                .Select(sale => ReceiptProductModel.CreateFrom(sale, settings, log))
+                .Select(sale => ReceiptProductModel.CreateFrom(sale, settings))
                 .Where(p => p.Sum > 0)
                 .ToList();
         }

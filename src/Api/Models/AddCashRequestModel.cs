@@ -9,6 +9,9 @@ using Resto.Front.Api.TJValrilinPlugin.Helpers;
 
 namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 {
+    /// <summary>
+    /// Body for the addCash method. formCode is fixed, so callers cannot change it.
+    /// </summary>
     sealed class AddCashRequestModel
     {
         /// <summary>
@@ -24,6 +27,9 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
         [JsonProperty("addAmount")]
         public long AddAmount { get; set; }
 
+        /// <summary>
+        /// The amount is converted with ToLongPrice into the device's long units.
+        /// </summary>
         public static AddCashRequestModel CreateFrom(PayInTask task, ValrilinSettings settings)
         {
             return new AddCashRequestModel

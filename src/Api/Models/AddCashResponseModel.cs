@@ -3,6 +3,9 @@
  */
 namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 {
+    /// <summary>
+    /// Payload is empty; only rc and message matter.
+    /// </summary>
     sealed class AddCashResponseModel
     {
     }

@@ -6,6 +6,10 @@ using Newtonsoft.Json;
 
 namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 {
+    /// <summary>
+    /// Envelope of every response: rc is the result code, and data is null when the device sends
+    /// none.
+    /// </summary>
     class ApiResponse<TData>
     {
         [JsonProperty("rc")]

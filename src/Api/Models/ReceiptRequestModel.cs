@@ -89,7 +89,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 		/// CheckReceiptSum runs last, so it sees the finished model.
 		/// </summary>
 		public static ReceiptRequestModel CreateFrom(ChequeTask chequeTask, ValrilinSettings settings,          
-			string externalId)
+			string externalId, IOperationService operationService)
 		{
 			var cardPaymentsSum = chequeTask.CardPayments.Sum(x => x.Sum);
 			// Change to hand back: all payments minus the receipt total. Example: cash 1000, card
@@ -112,7 +112,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 				CashChangeAmount = totalAmount.ToLongPrice(),
 
 				BankRRN = cardPaymentsSum > 0 ? "000000000000" : "",
-				CustomMessage = chequeTask.GetCustomMessage(),
+				CustomMessage = chequeTask.GetCustomMessage(operationService),
 			}
 			.FillProductsAndTaxes(chequeTask, settings)
 			.CheckReceiptSum();

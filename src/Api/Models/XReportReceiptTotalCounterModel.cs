@@ -1,5 +1,5 @@
 /*
- * Holds the per-receipt-type counters that a shift-closing reply reports. Each receipt type maps
+ * Holds the per-receipt-type counters that an X-report reply reports. Each receipt type maps
  * to one totals object, which holds the overall amount, its cash and non-cash parts, the document
  * count, and one amount for each VAT category. Correction documents are marked by a flag instead
  * of having a separate model.
@@ -8,16 +8,7 @@ using Newtonsoft.Json;
 
 namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 {
-    sealed class CloseSessionReceiptsInfoModel
-    {
-        [JsonProperty("receiptType")]
-        public string ReceiptType { get; set; }
-
-        [JsonProperty("receiptTotalCounter")]
-        public CloseSessionReceiptTotalCounterModel ReceiptTotalCounter { get; set; }
-    }
-
-    sealed class CloseSessionReceiptTotalCounterModel
+    sealed class XReportReceiptTotalCounterModel
     {
         [JsonProperty("type")]
         public string Type { get; set; }

@@ -1,11 +1,11 @@
 using Newtonsoft.Json;
 
-namespace Resto.Front.Api.TJValrilinPlugin.Api.DTOs
+namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 {
 	/// <summary>
 	/// Запрос для получения X-отчета.
 	/// </summary>
-	internal sealed class XReportRequest
+	internal sealed class XReportRequestModel
 	{
 		[JsonProperty("formCode")]
 		public string FormCode => "GET_X_REPORT";
@@ -19,9 +19,9 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api.DTOs
 		/// <summary>
 		/// PrintSlip must have a value, or .Value throws.
 		/// </summary>
-		public static XReportRequest CreateDefault(ValrilinSettings settings)
+		public static XReportRequestModel CreateDefault(ValrilinSettings settings)
 		{
-			return new XReportRequest
+			return new XReportRequestModel
 			{
 				PrintSlip = settings.PrintSlip.Value,
 				PrintZeroData = false

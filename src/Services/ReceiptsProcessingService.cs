@@ -3,24 +3,29 @@ using Newtonsoft.Json;
 using Resto.Front.Api.Data.Device.Tasks;
 using Resto.Front.Api.Devices;
 using Resto.Front.Api.TJValrilinPlugin.Api;
-using Resto.Front.Api.TJValrilinPlugin.Api.Converters;
-using Resto.Front.Api.TJValrilinPlugin.Api.DTOs;
+using Resto.Front.Api.TJValrilinPlugin.Api.Models;
+using Resto.Front.Api.TJValrilinPlugin.Enums;
+using Resto.Front.Api.TJValrilinPlugin.Extensions;
+using Resto.Front.Api.TJValrilinPlugin.Models;
 
-namespace Resto.Front.Api.TJValrilinPlugin.Helpers
+namespace Resto.Front.Api.TJValrilinPlugin.Services
 {
-	internal static class ProcessingReceiptsService
+	internal sealed class ReceiptsProcessingService
 	{
 		/// <summary>
 		/// Prints a receipt at most once per operation: the state is saved as Sended before the
 		/// request goes out, and a later retry first looks the document up by ExternalId.
 		/// </summary>
-		public static OperationData DoCheque(
-			ApiClient apiClient,
+		public OperationData DoCheque(
+			IApiClient apiClient,
 			ValrilinSettings settings,
 			IOperationDataContext context,
-			ChequeTask chequeTask)
+			ChequeTask chequeTask,
+			ILog log,
+			IOperationService operationService)
 		{
 			var operationData = LoadOperationData(context);
+			log.Info($"Cheque operation {operationData.ExternalId} is {operationData.Status}");
 			switch (operationData.Status)
 			{
 				// Already fiscalised, so the stored numbers are returned without contacting the
@@ -29,14 +34,14 @@ namespace Resto.Front.Api.TJValrilinPlugin.Helpers
 					return operationData;
 
 				case OperationStatus.Failed:
-					if (TryFillExisting(operationData, apiClient, context)) return operationData;
+					if (TryFillExisting(operationData, apiClient, context, log)) return operationData;
 					operationData.Status = OperationStatus.New;
 					break;
 
 				// The outcome of the earlier send is unknown, so the register is checked before
 				// sending again, to avoid a duplicate.
 				case OperationStatus.Sended:
-					if (TryFillExisting(operationData, apiClient, context)) return operationData;
+					if (TryFillExisting(operationData, apiClient, context, log)) return operationData;
 					break;
 			}
 
@@ -47,38 +52,42 @@ namespace Resto.Front.Api.TJValrilinPlugin.Helpers
 				operationData.Status = OperationStatus.Sended;
 				SaveOperationData(context, operationData);
 
-				var request = ReceiptRequestConverter.ToReceiptRequest(chequeTask, settings, operationData.ExternalId);
+				var request = ReceiptRequestModel.CreateFrom(chequeTask, settings, operationData.ExternalId, operationService);
 				var response = apiClient.FormReceipt(request);
-				response.ThrowIfUnsuccessful();
+				response.ThrowIfUnsuccessfulOrEmptyData();
 				operationData.UpdateWith(response.Data);
 				operationData.Status = OperationStatus.Success;
 				SaveOperationData(context, operationData);
+				log.Info($"Cheque operation {operationData.ExternalId} formed as document {operationData.DocumentNumber}");
 				
 				return operationData;
 			}
-			catch
+			catch (Exception exception)
 			{
 				operationData.Status = OperationStatus.Failed;
 				SaveOperationData(context, operationData);
+				log.Warn($"Cheque operation {operationData.ExternalId} failed: {exception.Message}");
 				throw;
 			}
 		}
 
-		private static bool TryFillExisting(OperationData operationData, ApiClient apiClient, IOperationDataContext context)
+		private static bool TryFillExisting(OperationData operationData, IApiClient apiClient, IOperationDataContext context, ILog log)
 		{
 			// Lookup only, with slip printing turned off.
-			var request = PrintByIdRequest.CreateFrom(operationData.ExternalId);
+			var request = PrintByIdRequestModel.CreateFrom(operationData.ExternalId);
 			var response = apiClient.PrintByExternalId(request);
 			if (response.IsDocumentNotFound())
 			{
+				log.Info($"Cheque operation {operationData.ExternalId} is not on the device, it is formed anew");
 				operationData.Status = OperationStatus.New;
 				return false;
 			}
 
-			response.ThrowIfErrors();
+			response.ThrowIfUnsuccessfulOrEmptyData();
 			operationData.UpdateWith(response.Data);
 			operationData.Status = OperationStatus.Success;
 			SaveOperationData(context, operationData);
+			log.Info($"Cheque operation {operationData.ExternalId} found on the device as document {operationData.DocumentNumber}");
 			return true;
 		}
 
