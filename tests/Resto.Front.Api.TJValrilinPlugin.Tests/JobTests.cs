@@ -128,7 +128,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
             harness.Device.DoPayIn(new PayInTask { Sum = 100m }, Cashier, null);
             var result = harness.Device.DoCheque(refund, null, context, harness.Host.Operations);
 
-            Assert.Equal(ValrilinResources.ErrorShiftMustBeOpenedFormat, error.Message);
+            Assert.Equal(ValrilinResources.ErrorShiftMustBeOpenedFormat + ": shift is closed", error.Message);
             Assert.Equal(1, result.SaleNumber);
             Assert.Contains("operationType=REVERT_INCOME receiptSum=4500 receiptCash=4500", harness.DeviceLog.ToString());
         }
