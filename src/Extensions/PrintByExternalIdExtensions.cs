@@ -9,9 +9,28 @@ namespace Resto.Front.Api.TJValrilinPlugin.Extensions
 {
     internal static class PrintByExternalIdExtensions
     {
+        /// <summary>
+        /// Only these codes fail a reprint lookup; "not found" is handled by the caller as a reason
+        /// to form a new receipt.
+        /// </summary>
+        private static string[] CriticalErrors { get; } = new[]
+        {
+            "CORE_IS_NOT_ACTIVATED",
+            "CORE_IS_BLOCKED",
+            "DATETIME_ERROR",
+            "KEYS_ERROR",
+            "FISCAL_MODULE_EXPIRED",
+            "OUT_OF_PAPER",
+        };
+
         public static bool IsDocumentNotFound(this ApiResponse<PrintByIdReponseModel> response)
         {
             return response.Code == ApiErrors.DocumentNotFound;
+        }
+
+        public static void ThrowIfErrors(this ApiResponse<PrintByIdReponseModel> response)
+        {
+            response.ThrowIfAnyOfSpecifiedErrors(CriticalErrors);
         }
     }
 }

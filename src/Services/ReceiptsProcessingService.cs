@@ -54,7 +54,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Services
 
 				var request = ReceiptRequestModel.CreateFrom(chequeTask, settings, operationData.ExternalId, operationService);
 				var response = apiClient.FormReceipt(request);
-				response.ThrowIfAnyKnownErrorOrEmptyData();
+				response.ThrowIfUnsuccessful();
 				operationData.UpdateWith(response.Data);
 				operationData.Status = OperationStatus.Success;
 				SaveOperationData(context, operationData);
@@ -83,7 +83,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Services
 				return false;
 			}
 
-			response.ThrowIfAnyKnownErrorOrEmptyData();
+			response.ThrowIfErrors();
 			operationData.UpdateWith(response.Data);
 			operationData.Status = OperationStatus.Success;
 			SaveOperationData(context, operationData);

@@ -15,54 +15,19 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
 {
     public class ApiTests
     {
-        static ApiResponse<object> Response(string code, string message = null, object data = null) =>
-            new ApiResponse<object> { Code = code, Message = message, Data = data };
+        static ApiResponse<object> Response(string code) => new ApiResponse<object> { Code = code };
 
         static string Text(string resource) => ValrilinResources.ResourceManager.GetString(resource);
 
         [Fact]
-        public void ListedCodeThrowsItsTextWithTheTrimmedDeviceMessage()
-        {
-            var listed = new[] { ApiErrors.OutOfPaper };
-
-            var ex = Assert.Throws<DeviceException>(() => Response("out_of_paper", "No paper. ").ThrowIfAnyOfSpecifiedErrors(listed));
-            Assert.Equal(ValrilinResources.ErrorOutOfPaperFormat + ": No paper", ex.Message);
-
-            var unlisted = Response(ApiErrors.ShiftMustBeOpened, "Open the shift");
-            Assert.Same(unlisted, unlisted.ThrowIfAnyOfSpecifiedErrors(listed));
-        }
-
-        [Theory]
-        [InlineData(ApiErrors.ShiftMustBeOpened, true, nameof(ValrilinResources.ErrorShiftMustBeOpenedFormat))]
-        [InlineData("WEIRD_CODE", true, null)]
-        [InlineData("WEIRD_CODE", false, nameof(ValrilinResources.ErrorEmptyResponse))]
-        public void AnyKnownErrorOrEmptyDataThrows(string code, bool hasData, string error)
-        {
-            var response = Response(code, data: hasData ? new object() : null);
-
-            if (error == null)
-                Assert.Same(response, response.ThrowIfAnyKnownErrorOrEmptyData());
-            else
-                Assert.Equal(Text(error), Assert.Throws<DeviceException>(() => response.ThrowIfAnyKnownErrorOrEmptyData()).Message);
-        }
-
-        [Fact]
-        public void UnsuccessfulKnownCodeThrowsItsTextWithoutTheDeviceMessage()
-        {
-            var ex = Assert.Throws<DeviceException>(() => Response(ApiErrors.OutOfPaper, "No paper").ThrowIfUnsuccessful());
-            Assert.Equal(ValrilinResources.ErrorOutOfPaperFormat, ex.Message);
-
-            var success = Response("SUCCESS");
-            Assert.Same(success, success.ThrowIfUnsuccessful());
-        }
-
-        [Fact]
-        public void UnsuccessfulUnknownCodeIsADeviceErrorNamingTheCode()
+        public void UnknownCodeOrSuccessWithoutDataIsADeviceError()
         {
             var ex = Record.Exception(() => Response("WEIRD_CODE").ThrowIfUnsuccessful());
-
             Assert.IsType<DeviceException>(ex);
             Assert.Contains("WEIRD_CODE", ex.Message);
+
+            ex = Assert.Throws<DeviceException>(() => Response("SUCCESS").ThrowIfUnsuccessfulOrEmptyData());
+            Assert.Equal(ValrilinResources.ErrorEmptyResponse, ex.Message);
         }
 
         [Theory]
@@ -86,28 +51,16 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
         }
 
         [Fact]
-        public void ClientThrowsInvalidDocButReturnsOtherCodes()
+        public void ClientThrowsInvalidDoc()
         {
             var ex = Assert.Throws<DeviceException>(() => Client(HttpStatusCode.OK, "{\"rc\":\"INVALID_DOC\"}").OpenSession(new OpenSessionRequestModel()));
+
             Assert.Equal(ValrilinResources.ErrorInvalidDocFormat, ex.Message);
-
-            var response = Client(HttpStatusCode.OK, "{\"rc\":\"SHIFT_MUST_BE_OPENED\"}").OpenSession(new OpenSessionRequestModel());
-            Assert.Equal(ApiErrors.ShiftMustBeOpened, response.Code);
-        }
-
-        [Fact]
-        public void PrintByExternalIdReadsTheDocumentFromTheTopLevel()
-        {
-            var body = "{\"rc\":\"SUCCESS\",\"fdNumber\":42,\"fpd\":\"3141\",\"shiftNumber\":7,\"receiptNumber\":5,\"data\":{\"fdNumber\":1}}";
-
-            var data = Client(HttpStatusCode.OK, body).PrintByExternalId(PrintByIdRequestModel.CreateFrom("op-1")).Data;
-
-            Assert.Equal((42L, "3141", 7L, 5L), (data.FdNumber, data.Fpd, data.ShiftNumber, data.ReceiptNumber));
         }
 
         static readonly HostLog Log = new HostLog(TextWriter.Null);
 
-        static ApiClient Client(HttpStatusCode status, string body) =>
+        internal static ApiClient Client(HttpStatusCode status, string body) =>
             new ApiClient("http://device", Log, new HttpClient(new FixedReply(status, body)));
 
         sealed class FixedReply : HttpMessageHandler

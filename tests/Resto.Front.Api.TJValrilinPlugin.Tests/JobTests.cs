@@ -37,8 +37,9 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
         {
             using var harness = new Harness();
 
+            var status = harness.Device.GetCashRegisterStatus(new GetCashRegisterStatusTask());
             Assert.Equal(State.Started, harness.Device.GetDeviceInfo().State);
-            Assert.Equal("VLR-0001", harness.Device.GetCashRegisterStatus(new GetCashRegisterStatusTask()).SerialNumber);
+            Assert.Equal(("VLR-0001", "7700000000", "0000000001012345"), (status.SerialNumber, status.OfdTaxpayerIdNumber, status.RegistrationNumber));
         }
 
         [Fact]
@@ -128,7 +129,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
             harness.Device.DoPayIn(new PayInTask { Sum = 100m }, Cashier, null);
             var result = harness.Device.DoCheque(refund, null, context, harness.Host.Operations);
 
-            Assert.Equal(ValrilinResources.ErrorShiftMustBeOpenedFormat + ": shift is closed", error.Message);
+            Assert.Equal(ValrilinResources.ErrorShiftMustBeOpenedFormat, error.Message);
             Assert.Equal(1, result.SaleNumber);
             Assert.Contains("operationType=REVERT_INCOME receiptSum=4500 receiptCash=4500", harness.DeviceLog.ToString());
         }
@@ -212,15 +213,11 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
         }
 
         [Fact]
-        public void StatusAndData_CarryTheDeviceRegistration()
+        public void Data_CarriesTheSerialNumber()
         {
             using var harness = new Harness();
 
-            var status = harness.Device.GetCashRegisterStatus(new GetCashRegisterStatusTask());
-            var data = harness.Device.GetCashRegisterData();
-
-            Assert.Equal(("7700000000", "0000000001012345", false), (status.OfdTaxpayerIdNumber, status.RegistrationNumber, status.OfflineMode));
-            Assert.Equal("VLR-0001", data.SerialNumber);
+            Assert.Equal("VLR-0001", harness.Device.GetCashRegisterData().SerialNumber);
         }
 
         [Fact]

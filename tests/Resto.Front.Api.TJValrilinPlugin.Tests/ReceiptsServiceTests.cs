@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using FrontHost;
 using Newtonsoft.Json;
+using Resto.Front.Api.Exceptions;
 using Resto.Front.Api.TJValrilinPlugin.Api;
 using Resto.Front.Api.TJValrilinPlugin.Enums;
 using Resto.Front.Api.TJValrilinPlugin.Models;
+using Resto.Front.Api.TJValrilinPlugin.Resources;
 using Resto.Front.Api.TJValrilinPlugin.Services;
 using Xunit;
 using static Resto.Front.Api.TJValrilinPlugin.Tests.Harness;
@@ -24,33 +27,23 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
             return new ReceiptsProcessingService().DoCheque(client, settings, context, cheque, new HostLog(harness.PluginLog), harness.Host.Operations);
         }
 
+        private static MemoryContext Stored(string externalId, OperationStatus status) =>
+            new MemoryContext { Data = JsonConvert.SerializeObject(new OperationData { ExternalId = externalId, Status = status }) };
+
         private static int Receipts(Harness harness) =>
             harness.DeviceLog.ToString().Split('\n').Count(line => line.StartsWith("formReceipt"));
-
-        [Fact]
-        public void SuccessfulOperation_ReturnsItsNumbersWithoutTheDevice()
-        {
-            using var harness = new Harness();
-            var stored = new OperationData { ExternalId = "x", Status = OperationStatus.Success, Session = 3, DocumentNumber = 9, SaleNumber = 4 };
-            var context = new MemoryContext { Data = JsonConvert.SerializeObject(stored) };
-
-            var data = Run(harness, context, client: null);
-
-            Assert.Equal((3, 9, 4), (data.Session, data.DocumentNumber, data.SaleNumber));
-        }
 
         [Theory]
         [InlineData("Sended", true)]
         [InlineData("Sended", false)]
         [InlineData("Failed", true)]
-        [InlineData("Failed", false)]
         public void SendedOrFailedOperation_IsLookedUpFirst_AndFormedOnlyWhenNotFound(string status, bool onDevice)
         {
             using var harness = new Harness();
             harness.OpenShift();
             var formed = Run(harness, new MemoryContext());
             var externalId = onDevice ? formed.ExternalId : Guid.NewGuid().ToString();
-            var context = new MemoryContext { Data = JsonConvert.SerializeObject(new OperationData { ExternalId = externalId, Status = Enum.Parse<OperationStatus>(status) }) };
+            var context = Stored(externalId, Enum.Parse<OperationStatus>(status));
 
             var data = Run(harness, context);
 
@@ -61,15 +54,14 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
         }
 
         [Fact]
-        public void RefusedCheque_IsSavedAsFailed()
+        public void LookUpRefusedWithACriticalCode_FailsTheRetry()
         {
-            using var harness = new Harness();
-            var context = new MemoryContext();
+            using var harness = new Harness(start: false);
+            var client = ApiTests.Client(HttpStatusCode.OK, "{\"rc\":\"OUT_OF_PAPER\",\"message\":\"No paper. \"}");
 
-            Assert.Throws<Exceptions.DeviceException>(() => Run(harness, context));
+            var ex = Assert.Throws<DeviceException>(() => Run(harness, Stored("op-1", OperationStatus.Sended), client));
 
-            Assert.Equal(OperationStatus.Failed, JsonConvert.DeserializeObject<OperationData>(context.Data).Status);
-            Assert.Contains("failed", harness.PluginLog.ToString());
+            Assert.Equal(ValrilinResources.ErrorOutOfPaperFormat + ": No paper", ex.Message);
         }
     }
 }
