@@ -26,8 +26,6 @@ namespace ValrilinDevice
         const string DocumentNotFound = "FD_NOT_FOUND";
 
         const string Inn = "7700000000";
-        const string Kpp = "770001001";
-        const string Ein = "0000000001012345";
         const string SerialNumber = "VLR-0001";
 
         static readonly string[] OperationTypes = { "INCOME", "REVERT_INCOME", "EXPENDITURE", "REVERT_EXPENDITURE" };
@@ -82,50 +80,23 @@ namespace ValrilinDevice
 
         JsonObject DeviceStatus(JsonObject request)
         {
-            var now = DateTimeOffset.Now;
             return Ok(new JsonObject
             {
-                ["timestamp"] = now.ToUnixTimeSeconds(),
-                ["localTime"] = now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
-                ["blocked"] = false,
-                ["reasonForBlocking"] = "",
                 ["registered"] = true,
                 ["registrationInformation"] = new JsonObject
                 {
-                    ["commodityCode"] = new JsonArray("COMMODITY", "MARKED_COMMODITY"),
-                    ["ein"] = Ein,
-                    ["ffdVersion"] = "1.1",
-                    ["formCode"] = "REGISTRATION",
                     ["inn"] = Inn,
-                    ["kktNumber"] = SerialNumber,
-                    ["kktVersion"] = "1.0",
-                    ["kpp"] = Kpp,
-                    ["merchantEin"] = Ein,
-                    ["orgAddress"] = "Test address",
                     ["orgName"] = "Test org",
                     ["physicalAddress"] = "Test address",
                     ["regNumber"] = "0000000001012345",
-                    ["taxCode"] = new JsonArray("GENERAL"),
                 },
                 ["shiftStatus"] = shiftOpen,
                 ["serialNumber"] = SerialNumber,
                 ["fdNumber"] = fdNumber,
                 ["shiftNumber"] = shiftNumber,
-                ["shiftOpeningTime"] = shiftOpeningTime,
-                ["shiftExpirationTime"] = shiftOpen ? shiftOpeningTime + 24 * 3600 : 0,
-                ["fnNumber"] = "9999000000000001",
-                ["fnLifetime"] = now.AddYears(1).ToUnixTimeSeconds(),
-                ["fnLifetimeInDays"] = 365,
                 ["queueCount"] = 0,
                 ["onlineStatus"] = true,
-                ["exchangeBalance"] = 0,
-                ["isCoverOpenned"] = false,
                 ["isPaperPresent"] = true,
-                ["uptime"] = TimeSpan.FromSeconds(UptimeSeconds).ToString(),
-                ["uptimeInSeconds"] = UptimeSeconds,
-                ["model"] = "Valrilin stand-in",
-                ["revision"] = "1",
-                ["terminalName"] = "stand-in",
             });
         }
 
@@ -138,7 +109,6 @@ namespace ValrilinDevice
 
             shiftOpen = true;
             shiftNumber++;
-            shiftOpeningTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             receiptNumber = 0;
             totals.Clear();
             fdNumber++;
@@ -154,26 +124,12 @@ namespace ValrilinDevice
 
             shiftOpen = false;
             fdNumber++;
-            var report = new JsonObject
-            {
-                ["inn"] = Inn,
-                ["ein"] = Ein,
-                ["kpp"] = Kpp,
-                ["cashier"] = Str(request, "cashier"),
-                ["currentTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
-                ["shiftNumber"] = shiftNumber,
-                ["kku"] = SerialNumber,
-                ["totalReceiptCount"] = totals.Where(t => !t.IsCorrection).Sum(t => t.Count),
-                ["totalCorrectionReceiptCount"] = totals.Where(t => t.IsCorrection).Sum(t => t.Count),
-                ["receiptsInfo"] = TotalsJson(false),
-                ["receiptsCorrectionInfo"] = TotalsJson(true),
-            };
             return Ok(new JsonObject
             {
                 ["fdNumber"] = fdNumber,
                 ["fpd"] = Fpd(fdNumber, 0),
                 ["onlineStatus"] = true,
-                ["report"] = report,
+                ["report"] = new JsonObject { ["inn"] = Inn, ["shiftNumber"] = shiftNumber },
             });
         }
 
@@ -188,7 +144,11 @@ namespace ValrilinDevice
             {
                 ["shiftNumber"] = shiftNumber,
                 ["currentTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
-                ["receiptsInfo"] = TotalsJson(false),
+                ["receiptsInfo"] = new JsonArray(totals.Select(t => (JsonNode)new JsonObject
+                {
+                    ["receiptType"] = t.Key,
+                    ["receiptTotalCounter"] = new JsonObject { ["amount"] = t.Value },
+                }).ToArray()),
             });
         }
 
@@ -221,7 +181,6 @@ namespace ValrilinDevice
 
             var sum = Long(request, "receiptSum");
             var cash = Long(request, "receiptCash");
-            var nonCash = Long(request, "receiptNonCash");
             if (sum <= 0)
             {
                 return Error(ValueIsNegative, "receiptSum must be positive");
@@ -247,20 +206,9 @@ namespace ValrilinDevice
             fdNumber++;
             receiptNumber++;
 
-            var total = totals.FirstOrDefault(t => t.Type == operationType && t.IsCorrection == correction);
-            if (total == null)
+            if (!correction)
             {
-                total = new Totals { Type = operationType, IsCorrection = correction };
-                totals.Add(total);
-            }
-            total.Amount += sum;
-            total.Cash += cash;
-            total.NonCash += nonCash;
-            total.Count++;
-            var taxes = request["taxes"] as JsonObject;
-            foreach (var vat in taxes == null ? new List<JsonObject>() : Objects(taxes, "vats"))
-            {
-                total.AddVat(Str(vat, "vatCode"), Long(vat, "vatSum"));
+                totals[operationType] = totals.GetValueOrDefault(operationType) + sum;
             }
 
             var document = new Document(fdNumber, Fpd(fdNumber, sum), shiftNumber, receiptNumber);
@@ -312,7 +260,7 @@ namespace ValrilinDevice
 
             drawer += amount;
             fdNumber++;
-            return Ok(new JsonObject { ["fdNumber"] = fdNumber, ["fpd"] = Fpd(fdNumber, amount) });
+            return Ok(new JsonObject());
         }
 
         JsonObject RemoveCash(JsonObject request)
@@ -333,7 +281,7 @@ namespace ValrilinDevice
 
             drawer -= amount;
             fdNumber++;
-            return Ok(new JsonObject { ["fdNumber"] = fdNumber, ["fpd"] = Fpd(fdNumber, amount) });
+            return Ok(new JsonObject());
         }
 
         JsonObject OpenDrawer(JsonObject request)
@@ -391,13 +339,6 @@ namespace ValrilinDevice
             }
             return node.ToJsonString(JsonOptions);
         }
-
-        JsonArray TotalsJson(bool correction)
-        {
-            return new JsonArray(totals.Where(t => t.IsCorrection == correction).Select(t => (JsonNode)t.ToJson()).ToArray());
-        }
-
-        long UptimeSeconds => (long)(DateTime.UtcNow - startedAt).TotalSeconds;
 
         static JsonObject Ok(JsonObject data)
         {
@@ -465,59 +406,15 @@ namespace ValrilinDevice
         // Device state, guarded by sync.
         bool shiftOpen;
         long shiftNumber;
-        long shiftOpeningTime;
         long fdNumber;
         long receiptNumber;
         long drawer;
         readonly Dictionary<string, Func<JsonObject, JsonObject>> handlers;
-        readonly List<Totals> totals = new List<Totals>();
+        /// <summary>The shift's receipt sums by operationType, corrections left out.</summary>
+        readonly Dictionary<string, long> totals = new Dictionary<string, long>();
         readonly Dictionary<string, Document> documents = new Dictionary<string, Document>();
-        readonly DateTime startedAt = DateTime.UtcNow;
 
         sealed record Document(long FdNumber, string Fpd, long ShiftNumber, long ReceiptNumber);
-
-        /// <summary>The shift totals of one operationType, separately for correction receipts.</summary>
-        sealed class Totals
-        {
-            public string Type;
-            public bool IsCorrection;
-            public long Amount, Cash, NonCash, Count;
-            public long VatStandard, VatReduced1, VatReduced2, VatZeroTaxExport, VatZeroTax;
-
-            public void AddVat(string code, long sum)
-            {
-                switch (code)
-                {
-                    case "STANDARD": VatStandard += sum; break;
-                    case "REDUCED1": VatReduced1 += sum; break;
-                    case "REDUCED2": VatReduced2 += sum; break;
-                    case "EXPORT": VatZeroTaxExport += sum; break;
-                    case "ZERO": VatZeroTax += sum; break;
-                }
-            }
-
-            public JsonObject ToJson()
-            {
-                return new JsonObject
-                {
-                    ["receiptType"] = Type,
-                    ["receiptTotalCounter"] = new JsonObject
-                    {
-                        ["type"] = Type,
-                        ["isCorrection"] = IsCorrection,
-                        ["amount"] = Amount,
-                        ["cash"] = Cash,
-                        ["nonCash"] = NonCash,
-                        ["count"] = Count,
-                        ["vatStandard"] = VatStandard,
-                        ["vatReduced1"] = VatReduced1,
-                        ["vatReduced2"] = VatReduced2,
-                        ["vatZeroTaxExport"] = VatZeroTaxExport,
-                        ["vatZeroTax"] = VatZeroTax,
-                    },
-                };
-            }
-        }
 
         sealed class BadDocument : Exception
         {

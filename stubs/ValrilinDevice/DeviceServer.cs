@@ -4,13 +4,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace ValrilinDevice
@@ -138,12 +138,7 @@ namespace ValrilinDevice
         static byte[] ReadBody(HttpListenerRequest request)
         {
             using var buffer = new MemoryStream();
-            Stream input = request.InputStream;
-            if (string.Equals(request.Headers["Content-Encoding"], "gzip", StringComparison.OrdinalIgnoreCase))
-            {
-                input = new GZipStream(input, CompressionMode.Decompress);
-            }
-            input.CopyTo(buffer);
+            request.InputStream.CopyTo(buffer);
             return buffer.ToArray();
         }
 
@@ -156,10 +151,18 @@ namespace ValrilinDevice
             response.OutputStream.Write(bytes, 0, bytes.Length);
         }
 
-        /// <summary>The OpenTelemetry collector stand-in: remembers and prints the names it finds.</summary>
+        /// <summary>
+        /// The OpenTelemetry collector stand-in: remembers and prints the names it finds. Protobuf
+        /// keeps strings as plain UTF-8 after a length byte, so the printable runs of the body, cut
+        /// to that length where a printable field tag follows, are the metric names, span names and
+        /// attribute keys and values (such as "operation.name" or "DoCheque").
+        /// </summary>
         void Collect(string path, byte[] body)
         {
-            var names = ProtobufNames.Collect(body);
+            var text = Encoding.Latin1.GetString(body);
+            var names = Regex.Matches(text, "[A-Za-z0-9_][A-Za-z0-9_.: /-]{2,}")
+                .Select(m => m.Index > 0 && text[m.Index - 1] > 2 && text[m.Index - 1] < m.Length ? m.Value.Substring(0, text[m.Index - 1]) : m.Value)
+                .Distinct().ToList();
             lock (sync)
             {
                 foreach (var name in names)

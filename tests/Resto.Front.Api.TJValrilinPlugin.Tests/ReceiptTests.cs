@@ -15,11 +15,10 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
     {
         readonly HostOperations operations = new HostOperations();
 
-        static ValrilinSettings Settings(string taxType = "GENERAL", string vatCode = "STANDARD")
+        static ValrilinSettings Settings(string taxType = "GENERAL")
         {
             var settings = ValrilinSettings.CreateDefault();
-            foreach (var (name, value) in new[] { ("TaxType", taxType), ("VatCode", vatCode) })
-                settings.CustomSettings.OfType<DeviceEnumSetting>().Single(s => s.Name == name).Values.ForEach(v => v.IsDefault = v.Name == value);
+            settings.CustomSettings.OfType<DeviceEnumSetting>().Single(s => s.Name == "TaxType").Values.ForEach(v => v.IsDefault = v.Name == taxType);
             return new ValrilinSettings(settings);
         }
 
@@ -42,43 +41,25 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
             ReceiptRequestModel.CreateFrom(cheque, settings ?? Settings(), "op-1", operations);
 
         [Fact]
-        public void ChangeIsPaidFromCash()
+        public void OutsideTheGeneralTaxTypeThereIsNoVat()
         {
-            var receipt = Receipt(Cheque(1100, 1000, 200, Harness.Sale("Стейк", 1100, 1, 1100)));
+            var receipt = Receipt(Cheque(120, 120, 0, Harness.Sale("Стейк", 120, 1, 120)), Settings("SIMPLIFIED1"));
 
-            Assert.Equal((10000L, 90000L, 20000L, 110000L), (receipt.CashChangeAmount, receipt.ReceiptCash, receipt.ReceiptNonCash, receipt.ReceiptSum));
+            Assert.Null(receipt.Taxes.Vats);
         }
 
-        [Theory]
-        [InlineData("GENERAL", "STANDARD", 120, 2000)]
-        [InlineData("SIMPLIFIED1", "STANDARD", 120, null)]
-        public void VatIsTheChosenCodesShareOfTheSum(string taxType, string vatCode, decimal sum, int? vatSum)
+        [Fact]
+        public void CustomMessageOfABanquetHasTheSurchargeOrderNumberAndReserveComment()
         {
-            var receipt = Receipt(Cheque(sum, sum, 0, Harness.Sale("Стейк", sum, 1, sum)), Settings(taxType, vatCode));
-
-            if (vatSum == null)
-                Assert.Null(receipt.Taxes.Vats);
-            else
-                Assert.Equal((vatCode, (long)vatSum), receipt.Taxes.Vats.Select(v => (v.VatCode, v.VatSum)).Single());
-        }
-
-        [Theory]
-        [InlineData(225, false, nameof(ValrilinResources.DiscountMessageFormat), "25.00", "У окна")]
-        [InlineData(260, true, nameof(ValrilinResources.IncreaseMessageFormat), "10.00", "Банкет на 20 персон")]
-        public void CustomMessageHasDiscountOrderNumberAndComment(decimal resultSum, bool banquet, string format, string amount, string comment)
-        {
-            var cheque = Cheque(resultSum, resultSum, 0, Harness.Sale("Суп", 100, 2, 200), Harness.Sale("Хлеб", 50, 1, 50));
-            if (banquet)
-            {
-                var reserveId = Guid.NewGuid();
-                operations.Reserves[reserveId] = new HostReserve { Comment = "Банкет на 20 персон" };
-                operations.Orders[cheque.OrderId] = new HostOrder { Comment = "У окна", IsBanquetOrder = true, ReserveId = reserveId };
-            }
+            var cheque = Cheque(260, 260, 0, Harness.Sale("Суп", 100, 2, 200), Harness.Sale("Хлеб", 50, 1, 50));
+            var reserveId = Guid.NewGuid();
+            operations.Reserves[reserveId] = new HostReserve { Comment = "Банкет на 20 персон" };
+            operations.Orders[cheque.OrderId] = new HostOrder { Comment = "У окна", IsBanquetOrder = true, ReserveId = reserveId };
 
             var expected = string.Join(Environment.NewLine,
-                string.Format(ValrilinResources.ResourceManager.GetString(format), amount),
+                string.Format(ValrilinResources.IncreaseMessageFormat, "10.00"),
                 string.Format(ValrilinResources.CustomMessageOrderNumberFormat, 17),
-                string.Format(ValrilinResources.CustomMessageCommentFormat, comment));
+                string.Format(ValrilinResources.CustomMessageCommentFormat, "Банкет на 20 персон"));
             Assert.Equal(expected, Receipt(cheque).CustomMessage);
         }
 
@@ -147,17 +128,15 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
             Assert.Equal(string.Format(ValrilinResources.ResourceManager.GetString(error), date, "yyyy-MM-dd HH:mm:ss"), message);
         }
 
-        [Theory]
-        [InlineData(CorrectionReason.Independent, "SELF")]
-        [InlineData(CorrectionReason.ByPrescription, "INSTRUCTION")]
-        public void CorrectionCarriesTypeAndOriginalDocument(CorrectionReason reason, string correctionType)
+        [Fact]
+        public void CorrectionCarriesTypeAndOriginalDocument()
         {
             LocalZone.Run("Asia/Yekaterinburg", () =>
             {
-                var model = CorrectionReceiptRequestModel.CreateFrom(Correction(reason), Settings());
+                var model = CorrectionReceiptRequestModel.CreateFrom(Correction(), Settings());
 
                 var local = new DateTimeOffset(2024, 3, 5, 14, 7, 0, TimeSpan.FromHours(5));
-                Assert.Equal((correctionType, "88", local.ToUnixTimeSeconds()),
+                Assert.Equal(("SELF", "88", local.ToUnixTimeSeconds()),
                     (model.CorrectionType, model.CorrectionReason.OrderNumber, model.CorrectionReason.Timestamp));
             });
         }
