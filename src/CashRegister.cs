@@ -268,11 +268,16 @@ namespace Resto.Front.Api.TJValrilinPlugin
 
         /// <summary>
         /// Does not contact the device; it returns the cached serial number and the current time,
-        /// and it skips the started check.
+        /// and it skips the started check, but needs the status of an earlier successful start.
         /// </summary>
         public CashRegisterResult GetCashRegisterData()
         {
             log.MethodStarted();
+
+            if (cashRegisterStatus is null)
+            {
+                throw new DeviceNotStartedException();
+            }
 
             var cashRegisterResult = BuildSuccessResult();
 
@@ -297,6 +302,7 @@ namespace Resto.Front.Api.TJValrilinPlugin
             if (response.IsSessionAlreadyClosed())
             {
                 cashRegisterStatus.SetSessionIsClosed();
+                log.MethodFinished();
 
                 return BuildSuccessResult();
             }
@@ -376,6 +382,7 @@ namespace Resto.Front.Api.TJValrilinPlugin
             if (response.IsSessionAlreadyOpened())
             {
                 cashRegisterStatus.SetSessionIsOpened();
+                log.MethodFinished();
 
                 return cashRegisterResult;
             }
@@ -547,10 +554,10 @@ namespace Resto.Front.Api.TJValrilinPlugin
         #region Helper functions
 
         /// <summary>
-        /// The message defaults to an empty string, so each transition replaces any earlier
-        /// message.
+        /// The message defaults to null, so each transition clears any earlier message and
+        /// GetDeviceInfo shows the new state's text.
         /// </summary>
-        private void SetState(Data.Device.State newState, string message = "")
+        private void SetState(Data.Device.State newState, string message = null)
         {
             state = newState;
             statusMessage = message;

@@ -50,8 +50,7 @@ internal sealed class CashRegister : IFfdCashRegister
 
     public DeviceInfo GetDeviceInfo()
     {
-        // SetState always stores a string, empty by default, so this fallback is used only when
-        // statusMessage is null; an empty message does not fall back to the state text.
+        // SetState stores null by default, so the state text is used unless a message was given.
         var statusMsg = statusMessage ?? state switch
         {
             Data.Device.State.Started => ValrilinResources.DeviceStartedState,
@@ -214,8 +213,11 @@ internal sealed class CashRegister : IFfdCashRegister
         {
             PluginContext.Log.MethodStarted(nameof(GetCashRegisterData));
 
-            // Uses only the cached status and makes no started check, so it throws
-            // NullReferenceException if no Start has ever succeeded.
+            // Uses only the cached status and makes no started check, but it needs the status of
+            // an earlier successful Start.
+            if (cashRegisterStatus is null)
+                throw new DeviceNotStartedException();
+
             var result = BuildSuccessResult();
             
             PluginContext.Log.MethodFinished(nameof(GetCashRegisterData));
@@ -243,11 +245,12 @@ internal sealed class CashRegister : IFfdCashRegister
             var response = apiClient.CloseSession(model);
             
             // An already closed shift counts as success: the local status is marked closed and an
-            // empty success result is returned before the error check. This early return skips
-            // MethodFinished and SetSuccessStatus.
+            // empty success result is returned before the error check.
             if (response.IsSessionAlreadyClosed())
             {
                 cashRegisterStatus.SetSessionIsClosed();
+                PluginContext.Log.MethodFinished(nameof(DoZReport));
+                operation.SetSuccessStatus();
                 return BuildSuccessResult();
             }
 
@@ -350,11 +353,12 @@ internal sealed class CashRegister : IFfdCashRegister
             // serial number and timestamp.
             var result = BuildSuccessResult();
             
-            // Like the Z report, an already open shift is treated as success and returns early,
-            // skipping MethodFinished and SetSuccessStatus.
+            // Like the Z report, an already open shift is treated as success and returns early.
             if (response.IsSessionAlreadyOpened())
             {
                 cashRegisterStatus.SetSessionIsOpened();
+                PluginContext.Log.MethodFinished(nameof(DoOpenSession));
+                operation.SetSuccessStatus();
                 return result;
             }
             
@@ -580,7 +584,7 @@ internal sealed class CashRegister : IFfdCashRegister
         throw new NotSupportedException();
     }
 
-    private void SetState(Data.Device.State newState, string message = "")
+    private void SetState(Data.Device.State newState, string message = null)
     {
         state = newState;
         statusMessage = message;

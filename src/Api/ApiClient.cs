@@ -118,7 +118,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api
         async Task<ApiResponse<TResponseData>> CallAsync<TRequest, TResponseData>(string relativePath, HttpMethod httpMethod, TRequest requestData, Func<string, ApiResponse<TResponseData>> customDeserializer)
         {
             var url = baseUrl + relativePath;
-            var request = new HttpRequestMessage(httpMethod, url);
+            using var request = new HttpRequestMessage(httpMethod, url);
             var requestContent = string.Empty;
             if (requestData != null)
             {
@@ -147,6 +147,9 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api
                 log.Error($"Failed to send request: {ex.Message}");
                 throw new DeviceException(ValrilinResources.ErrorSendRequestFormat, ex.Message);
             }
+
+            // Released when the call returns or throws below.
+            using var responseMessage = response;
 
             string responseString;
             try

@@ -149,7 +149,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api
         {
             if (!string.Equals(response.Code, "SUCCESS", StringComparison.OrdinalIgnoreCase))
             {
-                if (!messages.TryGetValue(response.Code, out string template))
+                if (response.Code is null || !messages.TryGetValue(response.Code, out string template))
                 {
                     template = string.Format(ValrilinResources.ErrorUnknownResponseCodeFormat, response.Code, typeof(T).Name);
                 }

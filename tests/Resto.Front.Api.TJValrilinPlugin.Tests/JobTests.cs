@@ -218,6 +218,10 @@ namespace Resto.Front.Api.TJValrilinPlugin.Tests
             using var harness = new Harness();
 
             Assert.Equal("VLR-0001", harness.Device.GetCashRegisterData().SerialNumber);
+
+            // Before any successful start there is no status to read the serial number from.
+            using var stopped = new Harness(start: false);
+            Assert.Throws<DeviceNotStartedException>(() => stopped.Device.GetCashRegisterData());
         }
 
         [Fact]
