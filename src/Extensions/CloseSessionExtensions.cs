@@ -2,6 +2,7 @@
  * Recognises the register's error code for closing a shift that is not open, so a repeated close
  * can be treated as already done.
  */
+using Resto.Front.Api.TJValrilinPlugin.Api;
 using Resto.Front.Api.TJValrilinPlugin.Api.Models;
 
 namespace Resto.Front.Api.TJValrilinPlugin.Extensions
@@ -19,7 +20,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Extensions
         public static bool IsSessionAlreadyClosed(this ApiResponse<CloseSessionResponseModel> response)
         {
             // The comparison is exact and case-sensitive, and a null Code returns false.
-            return response.Code == "SHIFT_MUST_BE_OPENED";
+            return response.Code == ApiErrors.ShiftMustBeOpened;
         }
     }
 }

@@ -15,12 +15,12 @@ namespace Resto.Front.Api.TJValrilinPlugin.Extensions
         /// </summary>
         private static string[] CriticalErrors { get; } = new[]
         {
-            "CORE_IS_NOT_ACTIVATED",
-            "CORE_IS_BLOCKED",
-            "DATETIME_ERROR",
-            "KEYS_ERROR",
-            "FISCAL_MODULE_EXPIRED",
-            "OUT_OF_PAPER",
+            ApiErrors.CoreIsNotActivated,
+            ApiErrors.CoreIsBlocked,
+            ApiErrors.DatetimeError,
+            ApiErrors.KeysError,
+            ApiErrors.FiscalModuleExpired,
+            ApiErrors.OutOfPaper,
         };
 
         public static bool IsDocumentNotFound(this ApiResponse<PrintByIdReponseModel> response)
