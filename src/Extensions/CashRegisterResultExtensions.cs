@@ -92,10 +92,10 @@ namespace Resto.Front.Api.TJValrilinPlugin.Extensions
             this CashRegisterResult result, XReportResponseModel response)
         {
             result.CashSum = null; // Такой информации в ответе нет.
-            // Counter amounts are in hundredths, so each is cast to decimal before dividing by
-            // 100m. Counters of 12345 and 500 give 123.45 + 5.00 = 128.45, and an empty receipt
+            // Counter amounts are in hundredths, so each is divided by 100m as a decimal.
+            // Counters of 12345 and 500 give 123.45 + 5.00 = 128.45, and an empty receipt
             // list yields 0.
-            result.TotalIncomeSum = response.ReceiptsInfo.Sum(r => (decimal)r.ReceiptTotalCounter.Amount / 100m);
+            result.TotalIncomeSum = response.ReceiptsInfo.Sum(r => r.ReceiptTotalCounter.Amount / 100m);
             result.Session = response.ShiftNumber;
             result.SaleNumber = null; // Такой информации в ответе нет.
             // CurrentTime is read as Unix seconds and the offset's DateTime is UTC. The invariant

@@ -48,7 +48,7 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 			var sum = chequeSale.Sum.HasValue ? chequeSale.Sum.Value.ToLongPrice() : 0;
 			// Unit price is the line sum over quantity, rounded, and stays 0 when quantity is 0.
 			// Example: sum 1000, quantity 3 gives 333.
-			var price = quantity != 0 ? (long)Math.Round((decimal)sum / quantity) : 0;
+			var price = quantity != 0 ? (long)Math.Round(sum / quantity) : 0;
 
 			var model = new ReceiptProductModel
 			{
