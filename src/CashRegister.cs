@@ -330,13 +330,11 @@ namespace Resto.Front.Api.TJValrilinPlugin
                 throw new DeviceException(ValrilinResources.ErrorEmptyResponse);
             }
 
-            // Returns the cached object itself rather than a fresh device query, so later
-            // operations change what the caller holds.
-            var data = cashRegisterStatus;
-
             log.MethodFinished();
 
-            return data;
+            // Returns the cached object itself rather than a fresh device query, so later
+            // operations change what the caller holds.
+            return cashRegisterStatus;
         }
 
         public CashRegisterResult DoXReport(XReportTask task, IUser cashier, IViewManager viewManager)

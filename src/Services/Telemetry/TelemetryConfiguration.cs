@@ -39,8 +39,6 @@ namespace Resto.Front.Api.TJValrilinPlugin.Services.Telemetry
             var pluginVersion = assemblyName.Version.ToString();
 
             var endpoints = MapEndpoints(settings.TelemetryCollectorUrl.Value);
-            var metricsEndpoint = endpoints.MetricsEndpoint;
-            var tracesEndpoint = endpoints.TracesEndpoint;
 
             // The setting is in minutes. A missing value reads as 0, and the int cast truncates
             // any fraction before clamping.
@@ -53,8 +51,8 @@ namespace Resto.Front.Api.TJValrilinPlugin.Services.Telemetry
                 AuthToken = settings.TelemetryAuthToken.Value,
                 CollectMetrics = settings.TelemetryCollectMetrics.Value,
                 CollectTraces = settings.TelemetryCollectTraces.Value,
-                MetricsEndpoint = metricsEndpoint,
-                TracesEndpoint = tracesEndpoint,
+                MetricsEndpoint = endpoints.MetricsEndpoint,
+                TracesEndpoint = endpoints.TracesEndpoint,
                 ExportInterval = exportInterval
             };
 
