@@ -8,8 +8,6 @@ namespace Resto.Front.Api.TJValrilinPlugin.Api.Models
 	/// </summary>
 	internal sealed class XReportReceiptsInfoModel
 	{
-		public XReportReceiptsInfoModel() { }
-
 		[JsonProperty("receiptType")]
 		public string ReceiptType { get; set; }
 
